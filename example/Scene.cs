@@ -157,7 +157,7 @@ public static class Scene
         gm.hintButton.GetComponentInChildren<Text>().text = "∞";
         gm.hintButton.transform.GetChild(0).gameObject.SetActive(false);
         gm.hintText = Label(gm.hintButton, "HintCount", "", "HintText");
-        gm.solutionButton = At(Button(game, "SolutionButton", gm.Answer, "Solution", "HintButton"), 400, 800, 120, 120);
+        gm.solutionButton = At(Button(game, "SolutionButton", gm.giveUpButtonClicked, "Solution", "HintButton"), 400, 800, 120, 120);
         gm.moreButton = At(Button(game, "MoreButton", gm.moreButtonClicked, "More", "MoreButton"), -400, 800, 120, 120);
         gm.moreButton.AddComponent<CanvasGroup>();
         gm.skipButton = At(Button(game, "SkipButton", gm.skipButtonClicked, "Skip", "MoreButton"), 400, 800, 120, 120);

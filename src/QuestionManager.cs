@@ -379,7 +379,7 @@ public class QuestionManager : MonoBehaviour
 
 
 
-                if (previousTransform && question && question.drag && question.drag.isDragging)
+                if (question && question.drag && question.drag.isDragging)
                 {
 
                     previousTransform = question.drag.transform;

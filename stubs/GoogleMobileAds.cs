@@ -25,6 +25,14 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
+        internal virtual void Forget()
+        {
+            loaded = false;
+            OnAdLoaded = null;
+            OnAdFailedToLoad = null;
+            OnAdClosed = null;
+        }
+
         protected void Load(string adUnitId)
         {
             loaded = Environment.GetEnvironmentVariable("ADS_NO_FILL") != "1";
@@ -56,6 +64,11 @@ namespace GoogleMobileAds.Api
     {
         public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
         public event EventHandler<Reward> OnAdRewarded;
+        internal override void Forget()
+        {
+            base.Forget();
+            OnAdRewarded = null;
+        }
         public void LoadAd(AdRequest request, string adUnitId) => Load(adUnitId);
         public void Show()
         {

@@ -15,6 +15,13 @@ namespace VoxelBusters.NativePlugins
         public static Sharing Sharing { get; } = new Sharing();
         public static GameServices GameServices { get; } = new GameServices();
         public static Billing Billing { get; set; } = new Billing();
+
+        // The app quit: the player signs in again and the store's listeners are gone.
+        internal static void Forget()
+        {
+            GameServices.LocalUser.IsAuthenticated = false;
+            Billing.Forget();
+        }
     }
 
     public enum eShareResult { CLOSED }
@@ -45,7 +52,7 @@ namespace VoxelBusters.NativePlugins
 
     public class LocalUser
     {
-        public bool IsAuthenticated { get; private set; }
+        public bool IsAuthenticated { get; internal set; }
         public void Authenticate(Action<bool, string> onCompletion)
         {
             IsAuthenticated = Environment.GetEnvironmentVariable("GAME_SERVICES_OFFLINE") != "1";
@@ -114,6 +121,13 @@ namespace VoxelBusters.NativePlugins
         public event Action<BillingProduct[], string> DidFinishProductsRequestEvent;
         public event Action<BillingTransaction> DidFinishProductPurchaseEvent;
         public event Action<BillingTransaction[], string> DidFinishRestoringPurchasesEvent;
+
+        internal void Forget()
+        {
+            DidFinishProductsRequestEvent = null;
+            DidFinishProductPurchaseEvent = null;
+            DidFinishRestoringPurchasesEvent = null;
+        }
 
         public void RequestForBillingProducts(BillingProduct[] products)
         {
