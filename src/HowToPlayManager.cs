@@ -51,10 +51,6 @@ public class HowToPlayManager : MonoBehaviour
     public void fullScreenButtonClicked()
     {
         GameManagerScript game = GameManagerScript.instance;
-        if (!game.howToPlay)
-        {
-            return;
-        }
         PlayerPrefs.SetInt("HTP_Done", 1);
         PlayerPrefs.Save();
         CanvasGroup gameGroup = game.gamePanel.GetComponent<CanvasGroup>();

@@ -12,7 +12,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InCubic, OutCubic, InBack, OutBack }
+    public enum Ease { Linear, InSine, InOutSine, InQuad, OutQuad, InCubic, OutCubic, InBack, OutBack }
     public enum PathType { Linear, CatmullRom }
     public enum RotateMode { Fast }
 
@@ -45,7 +45,6 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.InSine: return 1 - (float)Math.Cos(p * Math.PI / 2);
-                case Ease.OutSine: return (float)Math.Sin(p * Math.PI / 2);
                 case Ease.InOutSine: return -((float)Math.Cos(Math.PI * p) - 1) / 2;
                 case Ease.InQuad: return p * p;
                 case Ease.OutQuad: return p * (2 - p);

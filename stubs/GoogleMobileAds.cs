@@ -13,8 +13,8 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class Reward : EventArgs { public string Type = "hint"; public double Amount = 1; }
-    public class AdFailedToLoadEventArgs : EventArgs { public string Message; }
+    public class Reward : EventArgs { }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     public abstract class Ad
     {
@@ -38,7 +38,7 @@ namespace GoogleMobileAds.Api
             loaded = Environment.GetEnvironmentVariable("ADS_NO_FILL") != "1";
             Console.WriteLine("[ads] load " + adUnitId + (loaded ? "" : ": no fill"));
             if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
-            else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "No fill" });
+            else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs());
         }
 
         protected void Close()

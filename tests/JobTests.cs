@@ -11,7 +11,9 @@ public class JobTests
     [Fact]
     public void LaunchShowsHomeCountsHintsAndOpensTheTutorial()
     {
-        Play play = new Play(firstLaunch: true);
+        Play play = new Play(true, ("Theme", "Euler's Old Movie"));
+        Color background = ((System.Collections.Generic.Dictionary<string, Color>)ThemeManagerScript.instance.ThemeData["Euler's Old Movie"]["ThemeColors"])["Background"];
+        Assert.Equal(background.g, GameManagerScript.instance.homePanel.GetComponent<Image>().color.g);
         Assert.Equal("--", GameManagerScript.instance.todayCountAtHome.GetComponent<Text>().text);
         Assert.Equal("5", GameManagerScript.instance.hintText.text);
         Assert.Contains("score BEST = 0", play.Output);
@@ -271,8 +273,9 @@ public class JobTests
         Assert.Contains("[share] Hey! Now I am playing", play.Output);
         Assert.True(Play.Shown("HomePanel"));
         Play again = new Play(play);
-        Assert.Equal("Sound Off", SoundManagerScript.instance.soundButton.GetComponentInChildren<Text>().text);
-        Assert.DoesNotContain("[sound] Tap", again.Output + new Play(play).Output);
+        again.Do("tap SettingsButton", "wait 2");
+        Assert.Equal("Sound Off", Play.Text("SoundButtonLabel"));
+        Assert.DoesNotContain("[sound] Tap", again.Output);
     }
 
     [Fact]
