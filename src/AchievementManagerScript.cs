@@ -80,9 +80,9 @@ public class AchievementManagerScript : MonoBehaviour {
 		// The streak is only tracked while the theme has no stored key; once the theme is owned,
 		// neither update call runs.
 		if (!PlayerPrefs.HasKey(thmeName)) {
-			if (withHint) {
-				// A true withHint extends the streak and unlocks only when the returned count
-				// equals the theme's threshold exactly; false records a loss through
+			if (!withHint) {
+				// A solve without a hint extends the streak and unlocks only when the returned count
+				// equals the theme's threshold exactly; a hint records a loss through
 				// updateStreakCountWithLoss.
 				if (ScoreManager.instance.updateStreakCountWithWin () == (int)ThemeManagerScript.instance.ThemeData[thmeName][GameManagerScript.instance.countString]) {
 					openAchievement (thmeName, (string)ThemeManagerScript.instance.ThemeData[thmeName]["AchievementId"]);
@@ -103,9 +103,9 @@ public class AchievementManagerScript : MonoBehaviour {
 
 		int highSocre = ScoreManager.instance.getTimerHighScore ();
 
-		// Timer themes are only checked while the stored high score is below 100; they use >=
+		// Timer themes are only checked while the stored high score is at most 100; they use >=
 		// because one round can jump past a threshold.
-		if (highSocre < 100) {
+		if (highSocre <= 100) {
 			checkAchievementOpenForTimer ("Noether's Caramel Candy", score);
 			checkAchievementOpenForTimer ("Ramanujan's Peach Tree", score);
 			checkAchievementOpenForTimer ("Euclid's Leaf", score);

@@ -817,7 +817,7 @@ public void timerOver(int score)
 	GameCenterManagerScript.instance.updateScoreToLeaderboard(score,"BEST");
 	if(PlayerPrefs.HasKey("Average"))
 	{
-		GameCenterManagerScript.instance.updateScoreToLeaderboard((long)((float)totalScore/(float)current),"AVERAGE");
+		GameCenterManagerScript.instance.updateScoreToLeaderboard((long)((float)totalScore/(float)current*10),"AVERAGE");
 	}
 	Sequence seq1 = TweenTransitions.instance.gameToGameOverTrasition(true, true);
 	seq1.OnComplete(() => 
@@ -883,6 +883,7 @@ public IEnumerator resetButtonsOnGameStart(bool clear)
 	if(!clear)
 	{
 		instance.equationAnswer.GetComponent<Text>().text = string.Empty;
+		instance.lastAnswer = string.Empty;
 		instance.equationAnswer.GetComponent<Text>().color = ThemeManagerScript.instance.currentTheme["ButtonOprator"];
 	}
 	for(int i = DropZoneScript.instance.transform.childCount - 1 ; i >= 0 ; i--)
@@ -924,6 +925,7 @@ public void hideButtonWhenGiveUp()
 	{
 		int childCount = DropZoneScript.instance.transform.childCount;
 		equationAnswer.GetComponent<Text>().text = string.Empty;
+		lastAnswer = string.Empty;
 		for(int i = childCount - 1 ; i >= 0 ; i--)
 		{
 			Transform child = DropZoneScript.instance.transform.GetChild(i);
@@ -1097,7 +1099,7 @@ public void androidBackButtonClicked ()
 		print("themePopUp panel close");
 		moreCloseButtonClicked();
 	}
-	else if(instance.gameOverPanel.activeSelf && instance.gamePanel.activeSelf && instance.gameOverPanel.GetComponent<CanvasGroup>().blocksRaycasts)
+	else if(instance.gameOverPanel.activeSelf && instance.gameOverPanel.GetComponent<CanvasGroup>().blocksRaycasts)
 	{
 		print("themePopUp panel close");
 		gameOverHomeClicked();

@@ -441,7 +441,7 @@ public class QuestionManager : MonoBehaviour
                 {
 
 
-                    if (i != 0 && previousTransform && currentTransform.transform.name.Substring(9) == "(" && DropZoneScript.instance.transform.GetChild(i - 1).GetComponent<Drag>() && DropZoneScript.instance.transform.GetChild(i - 1).GetComponent<Drag>().isNumber)
+                    if (i != 0 && previousTransform && currentTransform.transform.name.Substring(9) == "(" && DropZoneScript.instance.transform.GetChild(i - 1).GetComponent<Drag>() && (DropZoneScript.instance.transform.GetChild(i - 1).GetComponent<Drag>().isNumber || DropZoneScript.instance.transform.GetChild(i - 1).name.Substring(9) == ")"))
                     {
 
                         equationToString += "*";
@@ -485,6 +485,7 @@ public class QuestionManager : MonoBehaviour
                     TimerManagerScript.instance.totalTime+=7f;
 
                     GameManagerScript.instance.equationAnswer.GetComponent<Text>().text = string.Empty;
+                    GameManagerScript.instance.lastAnswer = string.Empty;
                     GameManagerScript.instance.equationAnswer.GetComponent<Text>().color = ThemeManagerScript.instance.currentTheme["ButtonOprator"];
                     GameManagerScript.instance.gamePanel.GetComponent<CanvasGroup>().blocksRaycasts = false;
                     GameManagerScript.instance.skipButton.SetActive(false);

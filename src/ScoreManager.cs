@@ -37,8 +37,8 @@ public class ScoreManager : MonoBehaviour {
     public void updateScore()
     {
 
-        GameCenterManagerScript.instance.updateScoreToLeaderboard(instance.getTotalScore(), "TOTAL");
         updateTotalScore();
+        GameCenterManagerScript.instance.updateScoreToLeaderboard(instance.getTotalScore(), "TOTAL");
         updateTodayScore();
         updateSessionCount();
         setScore();

@@ -1,7 +1,8 @@
 // Stand-in for the native-plugins package (VoxelBusters.NativePlugins): the phone's game services, alert
 // dialog, share sheet and store can't be had here. Game services sign in a local player (or fail with the
-// setting GAME_SERVICES_OFFLINE=1) and keep the scores and achievement progress reported; the alert and the
-// share sheet print what they would show; the store answers every purchase unpaid and restores nothing.
+// setting GAME_SERVICES_OFFLINE=1) and keep the best score reported to each leaderboard and the achievement
+// progress; the alert and the share sheet print what they would show; the store answers every purchase unpaid
+// and restores nothing.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -70,7 +71,7 @@ namespace VoxelBusters.NativePlugins
 
         public void ReportScoreWithGlobalID(string leaderboardId, long score, Action<bool, string> onCompletion)
         {
-            if (LocalUser.IsAuthenticated) scores[leaderboardId] = score;
+            if (LocalUser.IsAuthenticated) scores[leaderboardId] = Math.Max(score, scores.GetValueOrDefault(leaderboardId));
             Console.WriteLine("[game services] score " + leaderboardId + " = " + score);
             onCompletion(LocalUser.IsAuthenticated, LocalUser.IsAuthenticated ? null : "not signed in");
         }

@@ -66,7 +66,9 @@ public class JobTests
         Play play = new Play();
         play.Do("tap ClassicButton", "wait 3");
         int[] n = QuestionManager.instance.question.questionList;
-        play.Do($"tap Number_{n[0]}", "tap Operator_(", $"tap Number_{n[1]}", "tap Operator_+", $"tap Number_{n[2]}", "tap Operator_)", "wait 1");
+        play.Do($"tap Number_{n[0]}", "wait 1", "tap MoreButton", "wait 1", "tap MoreHomeButton", "wait 2", "tap ClassicButton", "wait 3", $"tap Number_{n[0]}", "wait 1");
+        Assert.Equal(n[0].ToString(), Play.Text("Result"));
+        play.Do("tap Operator_(", $"tap Number_{n[1]}", "tap Operator_+", $"tap Number_{n[2]}", "tap Operator_)", "wait 1");
         Assert.Equal((n[0] * (n[1] + n[2])).ToString(), Play.Text("Result"));
         play.Do($"tap Number_{n[0]} in DropZone", "wait 1");
         Assert.Equal((n[1] + n[2]).ToString(), Play.Text("Result"));
@@ -160,10 +162,12 @@ public class JobTests
         Assert.Equal("2", Play.Text("Target"));
         Assert.NotSame(first, QuestionManager.instance.question);
         float focus = TimerManagerScript.instance.totalTime;
+        DateTime off = DateTime.Now;
         play.Do("focus off");
         System.Threading.Thread.Sleep(1100);
         play.Do("focus on");
-        Assert.InRange(TimerManagerScript.instance.totalTime, focus - 1.5f, focus - 0.9f);
+        int away = (int)(DateTime.Now - off).TotalSeconds;
+        Assert.InRange(TimerManagerScript.instance.totalTime, focus - away - 1, focus - away + 1);
         play.Do("wait 95");
         Assert.Contains("[sound] Timer", play.Output);
         Assert.Equal("Game Over", Play.Text("GameOverText"));
@@ -184,7 +188,7 @@ public class JobTests
     [Fact]
     public void TimerModeEndsWithCongratulationAtTarget100()
     {
-        Play play = new Play();
+        Play play = new Play(false, ("Average", 0), ("TimerGameCount", 5), ("TimerTotalScore", 50));
         play.Do("tap TimerButton", "wait 3");
         for (int target = 1; target <= 100; target++)
         {
@@ -193,6 +197,8 @@ public class JobTests
         }
         Assert.Equal("Congratulation", Play.Text("GameOverText"));
         Assert.Equal("100", Play.Text("Answer"));
+        Assert.Contains("achievement SCORE_100 = 100%", play.Output);
+        Assert.Contains("score AVERAGE = 250", play.Output);
     }
 
     [Fact]
@@ -281,9 +287,11 @@ public class JobTests
     [Fact]
     public void LeaderboardAndAchievementsNeedSignIn()
     {
-        Play play = new Play(false, ("TimerHighScore", 7));
+        Play play = new Play(false, ("TimerHighScore", 1000));
+        play.Do("tap TimerButton", "wait 100", "tap GameOverHomeButton", "wait 2");
+        Assert.Contains("score BEST = 0", play.Output);
         play.Do("tap LeaderboardButton", "wait 1", "tap AchievementsButton", "wait 1");
-        Assert.Contains("[game services] leaderboards: BEST 7", play.Output);
+        Assert.Contains("[game services] leaderboards: BEST 1000", play.Output);
         Assert.Contains("[game services] achievements:", play.Output);
         Environment.SetEnvironmentVariable("GAME_SERVICES_OFFLINE", "1");
         try
@@ -333,6 +341,9 @@ public class JobTests
         play.Do("tap ThemeButton", "wait 2", "key escape", "wait 2");
         Assert.False(Play.Shown("ThemePanel"));
         play.Do("tap ClassicButton", "wait 4", "key escape", "wait 2");
+        Assert.True(Play.Shown("HomePanel"));
+        play.Do("tap TimerButton", "wait 100", "key escape", "wait 2");
+        Assert.False(Play.Shown("GameOverPanel"));
         Assert.True(Play.Shown("HomePanel"));
         play.Do("key escape");
         Assert.Contains("moveTaskToBack", play.Output);

@@ -26,12 +26,13 @@ public class RuleTests
     [Fact]
     public void TodayAndTotalCountsStartOverOnAnotherDayAndArePadded()
     {
-        new Play(false, ("Score", 9), ("TodayScore", 30), ("Date", Day(-3)));
+        Play play = new Play(false, ("Score", 9), ("TodayScore", 30), ("Date", Day(-3)));
         ScoreManager score = ScoreManager.instance;
         Assert.Equal(0, score.getTodayScore());
         Assert.Equal(("--", "09"), (Shown(GameManagerScript.instance.todayCountAtHome), Shown(GameManagerScript.instance.totalCountAtHome)));
         score.updateScore();
         score.updateScore();
+        Assert.Contains("score TOTAL = 11", play.Output);
         Assert.Equal(("02", "11"), (Shown(GameManagerScript.instance.todayCountAtHome), Shown(GameManagerScript.instance.totalCountAtHome)));
         Assert.Equal(Day(0), PlayerPrefs.GetString("Date"));
         Assert.Equal(2, PlayerPrefs.GetInt("sessionCount"));
@@ -90,8 +91,13 @@ public class RuleTests
         Assert.True(PlayerPrefs.HasKey("Average"));
         achievements.gameFinishedAchievementCheck(false, true, "1234");
         Assert.DoesNotContain("LUCKY", play.Output);
+        PlayerPrefs.SetInt("Streak", 49);
+        achievements.checkStreakAchievment(true);
+        Assert.DoesNotContain("STREAK_50", play.Output);
+        PlayerPrefs.SetInt("Streak", 49);
         achievements.gameFinishedAchievementCheck(false, false, "1234");
         Assert.Contains("achievement LUCKY = 100%", play.Output);
+        Assert.Contains("achievement STREAK_50 = 100%", play.Output);
     }
 
     [Fact]
@@ -180,12 +186,14 @@ public class RuleTests
         play.Do("wait 2.5");
         Assert.True(Count(play.Output, "[sound] Wrong") > wrong);
         Assert.True(TimerManagerScript.instance.missingNumberbump);
-        play.Do("tap Number_2", "wait 1");
+        play.Do("tap Operator_(", "tap Number_2", "tap Operator_)", "wait 1");
         Assert.Equal("14", Play.Text("Result"));
         Assert.False(TimerManagerScript.instance.missingNumberbump);
-        play.Do("tap Operator_-", "tap Number_1", "wait 3");
-        Assert.Equal("13", Play.Text("Result"));
+        play.Do("tap Number_1", "wait 3");
+        Assert.Equal("14", Play.Text("Result"));
         Assert.False(Play.Shown("GameFinishPanel"));
+        play.Do("tap ClearButton", "wait 2");
+        Assert.Equal("14", Play.Text("Result"));
     }
 
     [Fact]
