@@ -120,11 +120,20 @@ public class Player
         Run(1);
     }
 
-    // The active panels, then every active text that shows something, as parent/name: text.
+    // A text is seen unless it is empty or faded out, itself or by a canvas group above it.
+    static bool Seen(Text text)
+    {
+        if (text.text == "" || text.color.a <= 0) return false;
+        for (Transform t = text.transform; t != null; t = t.parent)
+            if (t.GetComponent<CanvasGroup>() is CanvasGroup g && g.alpha <= 0) return false;
+        return true;
+    }
+
+    // The active panels, then every text on the screen, as parent/name: text.
     public string Show()
     {
         string panels = "panels: " + string.Join(", ", Scene.Canvas.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name));
-        var texts = Scene.Canvas.GetComponentsInChildren<Text>().Where(t => t.text != "")
+        var texts = Scene.Canvas.GetComponentsInChildren<Text>().Where(Seen)
             .Select(t => t.transform.parent.name + "/" + t.name + ": " + t.text);
         return panels + Environment.NewLine + string.Join(Environment.NewLine, texts);
     }

@@ -134,18 +134,18 @@ public static class Scene
         GameObject answerHolder = At(Node(game, "ResultHolder"), 0, 400, 400, 100);
         gm.equationAnswer = Rect(Label(answerHolder, "Result", "").gameObject);
         gm.numbersHolder = Rect(At(Node(game, "NumbersHolder"), 0, -300, 900, 150));
-        GameObject numbers = Node(gm.numbersHolder.gameObject, "Numbers");
+        GameObject numbers = Row(gm.numbersHolder.gameObject, "Numbers", 900);
         for (int i = 1; i <= 4; i++)
         {
-            GameObject n = At(Instantiate(gm.numberPrefab, numbers), -337.5f + i * 135, 0, 90, 130);
+            GameObject n = Instantiate(gm.numberPrefab, numbers);
             n.name = "Number_" + i;
         }
         gm.opertorsHolder = Rect(At(Node(game, "OperatorsHolder"), 0, -550, 1080, 300));
-        GameObject operators = Node(gm.opertorsHolder.gameObject, "Operators");
+        GameObject operators = Row(gm.opertorsHolder.gameObject, "Operators", 1080);
         string symbols = "()+-/*";
         for (int i = 0; i < symbols.Length; i++)
         {
-            GameObject o = At(Instantiate(gm.operatorPrefab, operators), -450 + i * 135, 0, 90, 130);
+            GameObject o = Instantiate(gm.operatorPrefab, operators);
             o.name = "Operator_" + symbols[i];
             o.GetComponentsInChildren<Image>()[1].sprite = Utilities.getSprite(symbols[i] == '*' ? "M" : symbols[i] == '/' ? "D" : symbols[i].ToString());
         }
@@ -176,6 +176,7 @@ public static class Scene
 
         // More
         GameObject more = gm.morePanel = Panel(Canvas, "MorePanel", false);
+        more.AddComponent<Button>().onClick.AddListener(gm.moreCloseWithOutBump);
         GameObject moreTop = At(Node(more, "MoreTop", "ButtonNumber", typeof(Image)), 0, -500, 1080, 300);
         Button(moreTop, "AskYourFriendsButton", gm.askYourFriendsButtonClicked, "Ask your friends");
         Button(moreTop, "GiveUpButton", gm.giveUpButtonClicked, "Give up");
@@ -314,6 +315,14 @@ public static class Scene
         GameObject splash = Panel(Canvas, "Splash", true);
         splash.tag = "Stop";
         Splash = Get<SplashScreenController>(Node(splash, "SplashAnimation", "Untagged", typeof(SplashScreenController)));
+    }
+
+    // A row of keyboard buttons, 45 apart, centred in its holder.
+    static GameObject Row(GameObject holder, string name, float width)
+    {
+        GameObject row = At(Node(holder, name, "Untagged", typeof(HorizontalLayoutGroup)), 0, 0, width, 130);
+        Get<HorizontalLayoutGroup>(row).spacing = 45;
+        return row;
     }
 
     static GameObject Instantiate(GameObject prefab, GameObject parent)

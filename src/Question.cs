@@ -6,7 +6,7 @@ public class Question
 {
     public string equation;
     public float expResult;
-    public int[] questionList;          // the four numbers in the order the buttons show them
+    public int[] questionList;          // the four numbers, shuffled (SetNumbers shuffles them again for the buttons)
     public int[] orderedQuestionList;   // the four numbers in the order of the equation
 
     public Question(string equation, float expResult, int[] questionList, int[] orderedQuestionList)

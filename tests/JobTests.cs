@@ -43,21 +43,25 @@ public class JobTests
     public void ClassicPuzzleSolvedCountsAndComesBackAfterARestart()
     {
         Play play = new Play();
+        MySerializer.Save(Constants.questionFilePath, new Question("7.0+3.0*8.0-6.0", 25, new[] { 6, 8, 7, 3 }, new[] { 7, 3, 8, 6 }));
         play.Do("tap ClassicButton", "wait 3");
-        string target = Play.Text("Target");
-        string equation = QuestionManager.instance.question.equation;
-        Play again = new Play(play);
-        again.Do("tap ClassicButton", "wait 3");
-        Assert.Equal(equation, QuestionManager.instance.question.equation);
-        Assert.Equal(target, Play.Text("Target"));
-        again.Solve();
+        Assert.Equal("25", Play.Text("Target"));
+        play.Solve();
         Assert.Equal("You got it!", Play.Text("FinishText"));
         Assert.Equal("1", Play.Text("FinishToday"));
         Assert.Equal("1", Play.Text("FinishTotal"));
-        again.Do("tap NextButton", "wait 3");
-        Assert.NotEqual(equation, QuestionManager.instance.question.equation);
+        play.Do("tap NextButton", "wait 3");
+        Question next = QuestionManager.instance.question;
+        Assert.NotEqual("7.0+3.0*8.0-6.0", next.equation);
         Assert.False(Play.Shown("GameFinishPanel"));
+        Text[] digits = GameManagerScript.instance.numbersHolder.GetChild(0).GetComponentsInChildren<Text>();
+        Assert.Equal(next.questionList.OrderBy(d => d), digits.Select(t => int.Parse(t.text)).OrderBy(d => d));
+        Assert.All(digits, t => Assert.Equal(1f, t.color.a));
         Assert.Equal("01", GameManagerScript.instance.totalCountAtHome.GetComponent<Text>().text);
+        Play again = new Play(play);
+        again.Do("tap ClassicButton", "wait 3");
+        Assert.Equal(next.equation, QuestionManager.instance.question.equation);
+        Assert.Equal(next.expResult.ToString(), Play.Text("Target"));
     }
 
     [Fact]
@@ -74,6 +78,8 @@ public class JobTests
         Assert.Equal((n[1] + n[2]).ToString(), Play.Text("Result"));
         play.Do("tap ClearButton", "wait 1");
         Assert.Equal("?", Play.Text("Result"));
+        play.Do("hold ClearButton 1", "wait 2", $"tap Number_{n[1]}", $"tap Number_{n[2]}", $"tap Number_{n[3]}", "wait 1", "drag Operator_+ -45 200", "wait 1");
+        Assert.Equal((n[1] + 10 * n[2] + n[3]).ToString(), Play.Text("Result"));
         play.Do("hold ClearButton 1", "wait 2");
         Assert.Equal(0, DropZoneScript.instance.transform.childCount);
         play.Do($"drag Number_{n[3]} 0 200", "wait 1", $"drag Number_{n[0]} 400 200", "wait 1");
