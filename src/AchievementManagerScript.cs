@@ -430,14 +430,14 @@ public class AchievementManagerScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Walks indices 12 to 16 and stops at the first theme whose count exceeds the local
-	/// timerHighScore of 10, without checking unlock state. Index 16 yields "Beat the timer mode";
-	/// any other index yields "Score N to unlock" with N = count − 10, e.g. a count of 25 gives
-	/// "Score 15 to unlock".
+	/// Walks indices 12 to 16 and stops at the first theme whose count exceeds the stored timer
+	/// high score, without checking unlock state. Index 16 yields "Beat the timer mode"; any other
+	/// index yields "Score N to unlock" with N = count − high score, e.g. a count of 25 and a high
+	/// score of 10 give "Score 15 to unlock".
 	/// </summary>
 	public void showingAchievementInTimer (out string finalStr, out string finalTheme) {
 
-		int timerHighScore = 10;
+		int timerHighScore = ScoreManager.instance.getTimerHighScore ();
 		int min = int.MaxValue;
 		string themeName = string.Empty;
 		int caseNum = 0;

@@ -137,8 +137,8 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
             {
                 DropZoneScript.instance.pointerEnter(eventData, this);
             }
-            else if (isEnteredInDropZone && eventData.position.y < GameManagerScript.instance.dropZoneStartY ||
-                     eventData.position.y > GameManagerScript.instance.dropZoneEndY)
+            else if (isEnteredInDropZone && (eventData.position.y < GameManagerScript.instance.dropZoneStartY ||
+                     eventData.position.y > GameManagerScript.instance.dropZoneEndY))
             {
                 DropZoneScript.instance.pointerExit(eventData, this);
             }
@@ -635,7 +635,7 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
     {
         var index = gameObject.transform.GetSiblingIndex();
         resizeOnOut(DropZoneScript.instance.GetComponent<RectTransform>().rect.width /
-                    DropZoneScript.instance.transform.childCount - 1, true);
+                    (DropZoneScript.instance.transform.childCount - 1), true);
         this.transform.SetParent(GameManagerScript.instance.draggingButtonHolder);
         if (placeholder == null)
         {

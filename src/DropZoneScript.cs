@@ -70,7 +70,7 @@ public class DropZoneScript : MonoBehaviour
                 d.placeholder.name = "placeholder";
                 d.placeholder.GetComponent<PlaceholderAnimaitonHandler>().initializeResizeAnimationThree();
             }
-            d.resizeOnOut(instance.GetComponent<RectTransform>().rect.width / instance.transform.childCount -1, true);
+            d.resizeOnOut(instance.GetComponent<RectTransform>().rect.width / (instance.transform.childCount -1), true);
             d.initializeResizeNativeSize();  
         }
     }

@@ -536,7 +536,7 @@ public class QuestionManager : MonoBehaviour
         for (int i = arr.Length-1; i > 0; i--)
         {
             
-            int r = UnityEngine.Random.Range(0, i);
+            int r = UnityEngine.Random.Range(0, i + 1);
             T tmp = arr[i];
             arr[i] = arr[r];
             arr[r] = tmp;

@@ -5,9 +5,9 @@
  * which defaults to Classic, and passes it to setTheme. setTheme saves the name, makes that
  * theme's colors currentTheme and paints the whole canvas at once. applyTheme can paint any
  * subtree with any theme, optionally faded with DOTween, without touching the saved choice, so a
- * preview and the saved theme can differ until setTheme runs. currentTheme decides which tags are
- * recolored and applyingTheme supplies the colors, so setTheme must have run before applyTheme or
- * loadTheme is called. The other methods read the table: unlock flags, lock and progress text with
+ * preview and the saved theme can differ until setTheme runs. applyingTheme decides which tags are
+ * recolored and supplies their colors, so applyTheme or setTheme must have run before loadTheme is
+ * called. The other methods read the table: unlock flags, lock and progress text with
  * counts filled in, lookup by achievement id, and a theme's position in themeNameList.
  */
 using System.Collections.Generic;
@@ -1276,11 +1276,10 @@ public class ThemeManagerScript : MonoBehaviour
 		// ThemeData is still saved while the next line throws KeyNotFoundException.
 		updateThemeString (themeName);
 		// ThemeData holds its values as object, so the color map has to be cast back; this cast
-		// makes the theme current, which loadTheme then uses to decide which tags to recolor.
+		// makes the theme current, whose colors other scripts read.
 		currentTheme = (Dictionary<string, Color>)ThemeData [themeName] ["ThemeColors"];
-		// getCurrentThemeName returns the name that was just saved, so this paints the same theme;
-		// because currentTheme and applyingTheme now both point to the same map, every tag that
-		// passes the check in loadTheme also has a color.
+		// getCurrentThemeName returns the name that was just saved, so this paints the same theme
+		// and currentTheme and applyingTheme now both point to the same map.
 		applyTheme (getCurrentThemeName (), canvas, false);
 		
 	}
@@ -1312,11 +1311,10 @@ public class ThemeManagerScript : MonoBehaviour
         {
             return;
         }
-		// Whether an object is recolored depends on its tag being a key of currentTheme, but the
-		// color itself is read from applyingTheme; currentTheme must already be set, which
-		// setTheme in Start does. An untagged object fails this test and is skipped, though its
-		// children are still visited.
-		if (currentTheme.ContainsKey (applyingChild.tag)) {
+		// An object is recolored when its tag is a key of applyingTheme, the map its color is read
+		// from, so a preview skips tags the previewed theme has no color for. An untagged object
+		// fails this test and is skipped, though its children are still visited.
+		if (applyingTheme.ContainsKey (applyingChild.tag)) {
 			// if text component 
 			if (applyingChild.GetComponent<Text> ()) {
 				// A Text component wins: an object with both Text and Image only has its Text

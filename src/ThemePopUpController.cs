@@ -27,7 +27,7 @@ public class ThemePopUpController : MonoBehaviour {
 			GameManagerScript.instance.gameFinishPanel.GetComponent<CanvasGroup> ().blocksRaycasts = false;
 		}
 		if (GameManagerScript.instance.gameOverPanel.activeSelf) {
-			GameManagerScript.instance.gameFinishPanel.GetComponent<CanvasGroup> ().blocksRaycasts = false;
+			GameManagerScript.instance.gameOverPanel.GetComponent<CanvasGroup> ().blocksRaycasts = false;
 		}
 
 		currentThemeName = themeName;
@@ -68,7 +68,7 @@ public class ThemePopUpController : MonoBehaviour {
 					GameManagerScript.instance.gameFinishPanel.GetComponent<CanvasGroup>().blocksRaycasts = true;
 				}
 				if(GameManagerScript.instance.gameOverPanel.activeSelf){
-					GameManagerScript.instance.gameFinishPanel.GetComponent<CanvasGroup>().blocksRaycasts = true;
+					GameManagerScript.instance.gameOverPanel.GetComponent<CanvasGroup>().blocksRaycasts = true;
 				}
 				AchievementManagerScript.instance.themeAlreadyOpen = false;
 			}

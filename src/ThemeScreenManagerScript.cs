@@ -167,10 +167,10 @@ public class ThemeScreenManagerScript : MonoBehaviour {
 				}
 					
 				Sequence s3 = TweenAnimations.instance.ThemeChangeEndAnimation (title, desc,index ,currentIndex);
+				currentIndex = index;
 
 				s3.OnComplete (() => {
 					anim = false;
-					currentIndex = index;
 				});
 			});
 		}

@@ -11,7 +11,7 @@ public class TitlePlaceholderAnimationHandler : MonoBehaviour
     private AnimationOn runAnimation;
     void Update()
     {
-        if (animationStart) { runAnimation(); }
+        if (animationStart) { runAnimation?.Invoke(); }
     }
     public void initializeResizeAnimationOne()
     {

@@ -338,8 +338,8 @@ public class TweenAnimations : MonoBehaviour {
 
         for (int i = parent.childCount-1; i >=0; i--)
         {
-            hintMenuExit.Join(parent.GetChild(i).GetComponent<CanvasGroup>().DOFade(0, 0.7f).From()).SetDelay(0.005f*i);
-            hintMenuExit.Join(parent.GetChild(i).DOScale(Vector2.one, 0.3f)).SetDelay(0.005f*i);
+            hintMenuExit.Join(parent.GetChild(i).GetComponent<CanvasGroup>().DOFade(0, 0.7f).From().SetDelay(0.005f*i));
+            hintMenuExit.Join(parent.GetChild(i).DOScale(Vector2.one, 0.3f).SetDelay(0.005f*i));
         }
         return hintMenuExit;
     }
@@ -354,7 +354,7 @@ public class TweenAnimations : MonoBehaviour {
 
         for (int i = parent.childCount-1; i >=0; i--)
         {
-            hintMenuExit.Join(parent.GetChild(i).DOScale(Vector2.zero, 0.3f)).SetDelay(0.01f * i);
+            hintMenuExit.Join(parent.GetChild(i).DOScale(Vector2.zero, 0.3f).SetDelay(0.01f * i));
         }
 
         return hintMenuExit;

@@ -205,6 +205,11 @@ public class JobTests
         Assert.Equal("100", Play.Text("Answer"));
         Assert.Contains("achievement SCORE_100 = 100%", play.Output);
         Assert.Contains("score AVERAGE = 250", play.Output);
+        Assert.Equal("Noether's Caramel Candy", Play.Text("PopUpTitle"));
+        play.Do("tap Retry", "wait 3");
+        Assert.True(Play.Shown("GameOverPanel"));
+        play.Do("tap PopUpCloseButton", "wait 2", "tap PopUpCloseButton", "wait 2", "tap PopUpCloseButton", "wait 2", "tap PopUpCloseButton", "wait 2", "tap Retry", "wait 3");
+        Assert.Equal("1", Play.Text("Target"));
     }
 
     [Fact]
@@ -383,7 +388,8 @@ public class JobTests
         AchievementManagerScript.instance.getAchievements();
         Assert.Contains("Successfully loaded achievement list.", play.Output);
         Assert.Contains("]: TODAY_100 100%", play.Output);
+        PlayerPrefs.SetInt("TimerHighScore", 30);
         AchievementManagerScript.instance.showingAchievementInTimer(out string text, out string theme);
-        Assert.Equal(("Score 15 to unlock", "Poincare's Pale Island"), (text, theme));
+        Assert.Equal(("Score 30 to unlock", "Euclid's Leaf"), (text, theme));
     }
 }

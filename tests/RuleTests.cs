@@ -155,6 +155,11 @@ public class RuleTests
         Assert.Equal(0f, both.GetComponent<Image>().color.r);
         Assert.Equal(0f, hidden.GetComponent<Text>().color.r);
         Assert.Equal("Classic", ThemeManagerScript.instance.getCurrentThemeName());
+        ThemeManagerScript.instance.setTheme("Thales of Maroon", false);
+        GameObject badge = new GameObject("badge") { tag = "Badge" };
+        badge.AddComponent<Image>().color = new Color(0, 0, 0, 1);
+        ThemeManagerScript.instance.applyTheme("Classic", badge, false);
+        Assert.Equal(0f, badge.GetComponent<Image>().color.r);
     }
 
     [Fact]
