@@ -39,7 +39,7 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
     private DG.Tweening.Tweener movingSeq;                           // tween for storing move position 
     private float fullDistance;                                      // float to calculate full distance
     private float startSpeed;                                        // float to calculate speed
-    private float placeholderCurrentSize = 90;                       // float to calcualte width of placeholder(for resizing)
+    private float placeholderCurrentSize = Constants.maxChildWidth;  // float to calcualte width of placeholder(for resizing)
     private double speed;                                            // double to calculate speed
     public  bool drop = true;                                       // bool to check if this button is dropped
     public bool isGoingToDown;
@@ -204,7 +204,7 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
                 print("test1    "+name);
                 initializeDropOnDropZoneAnimation(); //initialize animation
             }
-            else if (swipeUp && DropZoneScript.instance.transform.childCount < 15 && !dropedOnDropZone)
+            else if (swipeUp && DropZoneScript.instance.transform.childCount < Constants.dropzoneChildLimit && !dropedOnDropZone)
             {
                 print("test2    "+name);
                 isDragging = true;
@@ -216,7 +216,7 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
                 //if not entered in drop zone path and swipe up area
                 if (placeholder != null)
                     placeholder.GetComponent<PlaceholderAnimaitonHandler>().initializeResizeAnimationThree();
-                resizeOnOut(90, false);
+                resizeOnOut(Constants.maxChildWidth, false);
                 isDragging = true;
                 initializeDropOutSideAnimation(); //initialize animation
             }
@@ -240,7 +240,7 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
                     TweenAnimations.instance.hideBanner();
                 }
                 if (transform.parent != DropZoneScript.instance.transform)
-                    if (DropZoneScript.instance.transform.childCount < 15)
+                    if (DropZoneScript.instance.transform.childCount < Constants.dropzoneChildLimit)
                     {
                         initializeKeyboardButtonClick();
                         SoundManagerScript.instance.playDragSound();
@@ -320,7 +320,7 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
         placeholder.name = name;
         placeholder.transform.SetParent(DropZoneScript.instance.transform);
         placeholder.transform.SetSiblingIndex(transform.GetSiblingIndex());
-        placeholder.GetComponent<LayoutElement>().preferredWidth = 90f;
+        placeholder.GetComponent<LayoutElement>().preferredWidth = Constants.maxChildWidth;
         placeholder.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
         isEnteredInDropZone = true;
         dropedOnDropZone = true;
@@ -334,7 +334,7 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
         moveUpY = 0f;
         startMoveUpAnimation = true;
         if (!isEnteredInDropZone)
-            GetComponent<RectTransform>().DOSizeDelta(new Vector2(90, 130), 0.15f);
+            GetComponent<RectTransform>().DOSizeDelta(new Vector2(Constants.maxChildWidth, Constants.maxChildHeight), 0.15f);
     }
 
 
@@ -366,7 +366,7 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
         tempPlaceholder.transform.SetSiblingIndex(index);
         tempPlaceholder.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
         placeholder = tempPlaceholder;
-        animationHandler.currentSize = 90f;
+        animationHandler.currentSize = Constants.maxChildWidth;
         yield return new WaitForEndOfFrame();
         placeholder.GetComponent<PlaceholderAnimaitonHandler>().initializeResizeAnimationOne();
         placeholderDummy.GetComponent<PlaceholderAnimaitonHandler>().initializeResizeAnimationThree();
@@ -465,8 +465,8 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
         var width = DropZoneScript.instance.GetComponent<RectTransform>().rect.width /
                     DropZoneScript.instance.transform.childCount - 1;
         width++;
-        if (width>90)
-            width = 90;
+        if (width>Constants.maxChildWidth)
+            width = Constants.maxChildWidth;
         resizeOnPut(width, true);
         fullDistance = Vector3.Distance(transform.position, placeholder.transform.position);
         placeholderCurrentSize = width;
@@ -488,26 +488,26 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
             moveAnimation = false;
             transform.position = placeholder.transform.position;
             scaleAniamtion = false;
-            this.GetComponent<RectTransform>().sizeDelta = (Vector2) (new Vector3(placeholderCurrentSize, 130f));
+            this.GetComponent<RectTransform>().sizeDelta = new Vector2(placeholderCurrentSize, Constants.maxChildHeight);
             placeholderAnimation = false;
-            placeholder.GetComponent<LayoutElement>().preferredWidth = 90f;
+            placeholder.GetComponent<LayoutElement>().preferredWidth = Constants.maxChildWidth;
         }
         if (placeholderAnimation)
         {
             placeholder.GetComponent<LayoutElement>().preferredWidth += 10f;
-            if (placeholder.GetComponent<LayoutElement>().preferredWidth >= 90)
+            if (placeholder.GetComponent<LayoutElement>().preferredWidth >= Constants.maxChildWidth)
             {
-                placeholder.GetComponent<LayoutElement>().preferredWidth = 90;
+                placeholder.GetComponent<LayoutElement>().preferredWidth = Constants.maxChildWidth;
                 placeholderAnimation = false;
             }
         }
         if (scaleAniamtion)
         {
             this.GetComponent<RectTransform>().sizeDelta =
-                Vector2.Lerp(this.GetComponent<RectTransform>().sizeDelta, (Vector2) (new Vector3(placeholderCurrentSize, 130f)), Time.deltaTime * 20);
-            if (Vector2.Distance(this.GetComponent<RectTransform>().sizeDelta, (Vector2) (new Vector3(placeholderCurrentSize, 130f))) <= 0.4f)
+                Vector2.Lerp(this.GetComponent<RectTransform>().sizeDelta, new Vector2(placeholderCurrentSize, Constants.maxChildHeight), Time.deltaTime * 20);
+            if (Vector2.Distance(this.GetComponent<RectTransform>().sizeDelta, new Vector2(placeholderCurrentSize, Constants.maxChildHeight)) <= 0.4f)
             {
-                this.GetComponent<RectTransform>().sizeDelta = (Vector2) (new Vector3(placeholderCurrentSize, 130f));
+                this.GetComponent<RectTransform>().sizeDelta = new Vector2(placeholderCurrentSize, Constants.maxChildHeight);
                 scaleAniamtion = false;
             }
         }
@@ -583,7 +583,7 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
         if (moveAnimation)
         {
             transform.position = Vector3.LerpUnclamped(transform.position, animationEndPosition,
-                Time.deltaTime * 15f);
+                Time.deltaTime * moveAnimationSpeed);
             if (Vector3.Distance(transform.position, animationEndPosition) <= 0.4f)
             {
                 moveAnimation = false;
@@ -645,7 +645,7 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
             placeholder.name = "placeholder";
             placeholder.transform.SetParent(DropZoneScript.instance.transform);
             placeholder.transform.SetSiblingIndex(index);
-            placeholder.GetComponent<LayoutElement>().preferredWidth = 90f;
+            placeholder.GetComponent<LayoutElement>().preferredWidth = Constants.maxChildWidth;
             placeholder.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
         }
         placeholder.GetComponent<PlaceholderAnimaitonHandler>().initializeResizeAnimationThree();
@@ -688,11 +688,11 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
     void resizeNativeSizeAnimation()
     {
         GetComponent<RectTransform>().sizeDelta = Vector2.Lerp(GetComponent<RectTransform>().sizeDelta,
-            new Vector2(90, 130), Time.deltaTime * 15f);
+            new Vector2(Constants.maxChildWidth, Constants.maxChildHeight), Time.deltaTime * 15f);
         if (Vector2.Distance(GetComponent<RectTransform>().sizeDelta,
-                new Vector2(90, 130)) <= 0.1f)
+                new Vector2(Constants.maxChildWidth, Constants.maxChildHeight)) <= 0.1f)
         {
-            GetComponent<RectTransform>().sizeDelta = new Vector2(90, 130);
+            GetComponent<RectTransform>().sizeDelta = new Vector2(Constants.maxChildWidth, Constants.maxChildHeight);
             startButtonSnapAnimation = false;
         }
     }

@@ -15,7 +15,7 @@ public class DropZoneScript : MonoBehaviour
     public static DropZoneScript instance;
     public void pointerEnter(PointerEventData eventData, Drag d)
     {
-        if (eventData.pointerDrag != null && eventData.pointerDrag.tag != "NumbersDisable" && transform.childCount < 15 && d.isDragging && d.drop == false && d.isEnteredInDropZone == false)
+        if (eventData.pointerDrag != null && eventData.pointerDrag.tag != "NumbersDisable" && transform.childCount < Constants.dropzoneChildLimit && d.isDragging && d.drop == false && d.isEnteredInDropZone == false)
         {
             d.isEnteredInDropZone = true;
             print(d.name + "   onPointerEnter.....");
@@ -33,11 +33,11 @@ public class DropZoneScript : MonoBehaviour
 
             float finalPlaceholderSize = GetComponent<RectTransform>().rect.width / transform.childCount;
           
-            if (finalPlaceholderSize > 90)
-                finalPlaceholderSize = 90;
+            if (finalPlaceholderSize > Constants.maxChildWidth)
+                finalPlaceholderSize = Constants.maxChildWidth;
 
             d.resizeOnPut(finalPlaceholderSize, true);
-            d.placeholderSizeDelta = new Vector2(finalPlaceholderSize,130);
+            d.placeholderSizeDelta = new Vector2(finalPlaceholderSize,Constants.maxChildHeight);
 
             for (int i = 0; i < transform.childCount; i++)
             {
@@ -52,7 +52,7 @@ public class DropZoneScript : MonoBehaviour
             }
             d.placeholder.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             d.initializeResizePlaceholderSize();
-            d.placeholder.GetComponent<PlaceholderAnimaitonHandler>().currentSize = 90;
+            d.placeholder.GetComponent<PlaceholderAnimaitonHandler>().currentSize = Constants.maxChildWidth;
             d.placeholder.GetComponent<PlaceholderAnimaitonHandler>().initializeResizeAnimationOne();
         }  
     }

@@ -192,7 +192,7 @@ public void timerButtonClicked()
 	staticExpactedAnswer.localScale = new Vector3(1,1,1);
 	overlayPanel.GetComponent<Image>().color = ThemeManagerScript.instance.currentTheme["ButtonNumber"];
 	equationAnswer.GetComponent<Text>().color = ThemeManagerScript.instance.currentTheme["ButtonOprator"];
-	timerText.text = 90f + "s";
+	timerText.text = Constants.totalTime + "s";
 	moreButton.SetActive(false);
 	quitButton.SetActive(true);
 	skipButton.SetActive(false);
@@ -832,7 +832,7 @@ public void retry()
 	Answers.LogCustom ("Timer Retry");
 	gameOverPanel.GetComponent<CanvasGroup>().blocksRaycasts = true;
 	timer = true;
-	timerText.text = 90f + "s";
+	timerText.text = Constants.totalTime + "s";
 	hideButtonWhenGiveUp();
 	staticExpactedAnswer.localPosition = new Vector3(0, -350,0);
 	staticExpactedAnswer.localScale = new Vector3(1,1,1);

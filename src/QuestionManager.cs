@@ -482,7 +482,7 @@ public class QuestionManager : MonoBehaviour
                 }
                 else
                 {
-                    TimerManagerScript.instance.totalTime+=7f;
+                    TimerManagerScript.instance.totalTime+=Constants.addingTime;
 
                     GameManagerScript.instance.equationAnswer.GetComponent<Text>().text = string.Empty;
                     GameManagerScript.instance.lastAnswer = string.Empty;

@@ -33,7 +33,7 @@ public class TimerManagerScript : MonoBehaviour {
 	public void startTimer()
 	{
 		timerStart = true;
-		totalTime = 90.0f;
+		totalTime = Constants.totalTime;
 
 		questionTimeUpdate ();
 	}
@@ -51,14 +51,14 @@ public class TimerManagerScript : MonoBehaviour {
 	public void startHintTimer()
 	{
 		hintTimer = true;
-		hintTime = 10.0f;
+		hintTime = Constants.HintTimerSec;
 	}
 
 	// to show banner
 	public void startBannerTimer()
 	{
 		bannerTimer = true;
-		bannerTime = 3.0f;
+		bannerTime = Constants.bannerTimerSec;
 	}
 
 	void Update()
@@ -142,7 +142,7 @@ public class TimerManagerScript : MonoBehaviour {
 
 	public void startBumpTimer()
 	{
-		bumpTime = 2.0f;
+		bumpTime = Constants.bumpTimerSec;
 		missingNumberbump = true;
 	}
 

@@ -43,14 +43,14 @@ public class TitleAnimationManagerScript : MonoBehaviour {
 	public void startTimer()
 	{
 		timerStart = true;
-		totalTime = 0.5f;
+		totalTime = Constants.titleResetTime;
 	}
 
 	// stop timer if it is reset
 	public void stopTimer()
 	{
 		timerStart = false;
-		totalTime = 0.5f;
+		totalTime = Constants.titleResetTime;
 	} 
 
 	// check if all the placed button are of same id or not
