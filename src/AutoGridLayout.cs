@@ -52,8 +52,7 @@ public class AutoGridLayout:GridLayoutGroup
 		float height = rectTransform.rect.height - ((rowCount - 1) * spacing.y) - (padding.top + padding.bottom);
 		float width = rectTransform.rect.width - ((columnCount - 1) * spacing.x) - (padding.right + padding.left);
 
-		Vector2 cellsize = new Vector2(width / columnCount, height / rowCount);
-		cellSize = cellsize;
+		cellSize = new Vector2(width / columnCount, height / rowCount);
 	}
 
 }

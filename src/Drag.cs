@@ -266,8 +266,6 @@ public class Drag : MonoBehaviour, IDragHandler, IEndDragHandler,
             tag = "ButtonNumber";
             GetComponentInChildren<Text>().tag = "Text";
             var newButton = Instantiate(GameManagerScript.instance.numberPrefab);
-            var c = GetComponentInChildren<Text>().color;
-            c.a = 0.4f;
             newButton.GetComponentInChildren<Text>().color = ThemeManagerScript.instance.currentTheme["Background"];
             newButton.GetComponentInChildren<Text>().tag = "Background";
             newButton.GetComponentInChildren<Text>().text = GetComponentInChildren<Text>().text;

@@ -25,7 +25,7 @@ public class DropZoneScript : MonoBehaviour
             }
             d.placeholder = null;
 
-            d.placeholder = (GameObject)Instantiate(GameManagerScript.instance.placeholderPrefab);
+            d.placeholder = Instantiate(GameManagerScript.instance.placeholderPrefab);
             d.placeholder.tag = "currentPlaceholder";
             d.placeholder.GetComponent<PlaceholderAnimaitonHandler>().drag = d;
             d.placeholder.name = eventData.pointerDrag.name;

@@ -35,7 +35,7 @@ public class GameCenterManagerScript : MonoBehaviour
                 if(PlayerPrefs.HasKey("Average"))
                 {
                     print("Average is Updated");
-                    long score = (long)(((float)ScoreManager.instance.getTimerTotalScore() / (float)ScoreManager.instance.getTimerGameCount()) * 10);
+                    long score = (long)(((float)ScoreManager.instance.getTimerTotalScore() / ScoreManager.instance.getTimerGameCount()) * 10);
                     updateScoreToLeaderboard(score, "AVERAGE");
                 }
 

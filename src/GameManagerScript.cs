@@ -775,14 +775,14 @@ public void gameOver()
 		bestScoreText.GetComponent<Text>().text = score + "*";
 	}
 	gameOverScoreText.GetComponent<Text>().text = score.ToString();
-	averageScoreText.GetComponent<Text>().text = string.Format("{0:0.00}", ((float)totalScore/(float)current));
+	averageScoreText.GetComponent<Text>().text = string.Format("{0:0.00}", ((float)totalScore/current));
 	AchievementManagerScript.instance.timerModeAchievementCheck(score);
 	GameCenterManagerScript.instance.updateScoreToLeaderboard(score,"BEST");
 
 	if(PlayerPrefs.HasKey("Average"))
 	{
-		print((long)(((float)totalScore/(float)current)));
-		GameCenterManagerScript.instance.updateScoreToLeaderboard((long)((float)totalScore/(float)current*10),"AVERAGE");
+		print((long)(((float)totalScore/current)));
+		GameCenterManagerScript.instance.updateScoreToLeaderboard((long)((float)totalScore/current*10),"AVERAGE");
 	}
 	StartCoroutine(AdManagerScript.instance.checkInterstitialInTimer());
 	Sequence seq1 = TweenTransitions.instance.gameToGameOverTrasition(status, false);
@@ -812,12 +812,12 @@ public void timerOver(int score)
 		bestScoreText.GetComponent<Text>().text = score + "*";
 	}
 	gameOverScoreText.GetComponent<Text>().text = score.ToString();
-	averageScoreText.GetComponent<Text>().text = string.Format("{0:0.00}", ((float)totalScore/(float)current));
+	averageScoreText.GetComponent<Text>().text = string.Format("{0:0.00}", ((float)totalScore/current));
 	AchievementManagerScript.instance.timerModeAchievementCheck(score);
 	GameCenterManagerScript.instance.updateScoreToLeaderboard(score,"BEST");
 	if(PlayerPrefs.HasKey("Average"))
 	{
-		GameCenterManagerScript.instance.updateScoreToLeaderboard((long)((float)totalScore/(float)current*10),"AVERAGE");
+		GameCenterManagerScript.instance.updateScoreToLeaderboard((long)((float)totalScore/current*10),"AVERAGE");
 	}
 	Sequence seq1 = TweenTransitions.instance.gameToGameOverTrasition(true, true);
 	seq1.OnComplete(() => 
@@ -1006,7 +1006,7 @@ IEnumerator RevealAnswer()
 		equaitonString += character;
 		SoundManagerScript.instance.playDragSound();
 		QuestionManager.instance.UpdateEquationText(false, equaitonString);
-		yield return new WaitForSeconds(1.5f/(float)answer.Length);
+		yield return new WaitForSeconds(1.5f/answer.Length);
 	}
 	gamePanel.GetComponent<CanvasGroup>().blocksRaycasts = false;
 	gameFinishPanel.GetComponent<CanvasGroup>().blocksRaycasts = true;

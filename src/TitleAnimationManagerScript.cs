@@ -84,7 +84,7 @@ public class TitleAnimationManagerScript : MonoBehaviour {
 
 			if (tbds.tag.Contains("Button")) {
 
-				GameObject newTransform = Instantiate (placeholderPrefab) as GameObject;
+				GameObject newTransform = Instantiate (placeholderPrefab);
 				newTransform.transform.SetParent (dropZone);
                 newTransform.transform.SetSiblingIndex(i);
 				newTransform.GetComponent<LayoutElement> ().preferredWidth = size;
