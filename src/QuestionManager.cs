@@ -203,9 +203,9 @@ public class QuestionManager : MonoBehaviour
     void resetAllInTimerMode(bool skip=false)
     {
         
-        bool condition = question.expResult != 1;
+        bool notFirstQuestion = question.expResult != 1;
 
-        if (condition)
+        if (notFirstQuestion)
         {
             TweenAnimations.instance.moveToCenter((int)question.expResult);
         }
@@ -221,7 +221,7 @@ public class QuestionManager : MonoBehaviour
             activeButton.name = "Number_" + question.questionList[i];
             Text activeText = activeButton.GetComponentInChildren<Text>();
             
-            if(condition || skip)
+            if(notFirstQuestion || skip)
             {
                 TweenAnimations.instance.shake(activeButton.transform);
                 TweenAnimations.instance.numberChangeOnSet(activeText, question.questionList[i]);
@@ -334,14 +334,14 @@ public class QuestionManager : MonoBehaviour
         {
             Transform currentTransform = DropZoneScript.instance.transform.GetChild(i);
 
-            PlaceholderAnimaitonHandler question = null;
+            PlaceholderAnimaitonHandler placeholderHandler = null;
 
             if (currentTransform.tag == "currentPlaceholder")
             {
-                question = currentTransform.GetComponent<PlaceholderAnimaitonHandler>();
+                placeholderHandler = currentTransform.GetComponent<PlaceholderAnimaitonHandler>();
             }
 
-            if (currentTransform.GetComponent<Drag>() || (question && question.drag && question.drag.isDragging))
+            if (currentTransform.GetComponent<Drag>() || (placeholderHandler && placeholderHandler.drag && placeholderHandler.drag.isDragging))
             {
 
                 if (currentTransform.name.Contains("Number"))
@@ -379,10 +379,10 @@ public class QuestionManager : MonoBehaviour
 
 
 
-                if (question && question.drag && question.drag.isDragging)
+                if (placeholderHandler && placeholderHandler.drag && placeholderHandler.drag.isDragging)
                 {
 
-                    previousTransform = question.drag.transform;
+                    previousTransform = placeholderHandler.drag.transform;
 
                 }
                 else
@@ -392,13 +392,13 @@ public class QuestionManager : MonoBehaviour
             }
             else
             {
-                if (question && !question.drag.isDragging)
+                if (placeholderHandler && !placeholderHandler.drag.isDragging)
                 {
-                    question.initializeResizeAnimationThree();
+                    placeholderHandler.initializeResizeAnimationThree();
                 }
-                else if (question)
+                else if (placeholderHandler)
                 { 
-                    question.initializeResizeAnimationThree();
+                    placeholderHandler.initializeResizeAnimationThree();
                 }
 
             }

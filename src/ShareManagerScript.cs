@@ -110,10 +110,10 @@ public class ShareManagerScript : MonoBehaviour {
 
 		ThemeManagerScript.instance.applyTheme (ThemeManagerScript.instance.getCurrentThemeName (), this.gameObject, false);
 
-		leftCount.text = GameManagerScript.instance.gameOverScoreText.GetComponent<Text> ().text.ToString();
+		leftCount.text = GameManagerScript.instance.gameOverScoreText.GetComponent<Text> ().text;
 		leftText.text = "Score";
 		rightText.text = "Average";
-		rightCount.text = GameManagerScript.instance.averageScoreText.GetComponent<Text> ().text.ToString();
+		rightCount.text = GameManagerScript.instance.averageScoreText.GetComponent<Text> ().text;
 		yield return new WaitForEndOfFrame ();
 		if (leftCount.text != "1" && leftCount.text != "0") {
 			share ("Hey, I just scored " + leftCount.text + " points from Fourte. Can you beat me? @puzzlestudio \n http://studio.example/", getScreenShot());

@@ -84,11 +84,11 @@ public class TitleAnimationManagerScript : MonoBehaviour {
 
 			if (tbds.tag.Contains("Button")) {
 
-				GameObject newTransform = Instantiate (placeholderPrefab);
-				newTransform.transform.SetParent (dropZone);
-                newTransform.transform.SetSiblingIndex(i);
-				newTransform.GetComponent<LayoutElement> ().preferredWidth = size;
-				newTransform.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
+				GameObject newPlaceholder = Instantiate (placeholderPrefab);
+				newPlaceholder.transform.SetParent (dropZone);
+                newPlaceholder.transform.SetSiblingIndex(i);
+				newPlaceholder.GetComponent<LayoutElement> ().preferredWidth = size;
+				newPlaceholder.GetComponent<RectTransform> ().localScale = new Vector3 (1, 1, 1);
 
 				tbds.transform.SetParent (draggingButtonHolder);
 				tbds.isDragging = true;
